@@ -110,6 +110,7 @@ public static class GamePlayScene
         ui.pauseDialogue = Add<PauseHandler>("pauseDialogue", hud, false).gameObject;
         ui.levelCompleteDialogue = Add<LevelEndHandler>("levelCompleteDialogue", hud, false).gameObject;
         ui.levelFailDialogue = Add<LevelEndHandler>("levelFailDialogue", hud, false).gameObject;
+        ui.tutorialEndDialogue = Add<LevelEndHandler>("tutorialEndDialogue", hud, false).gameObject;
         ui.reasonsOfLevelFail = new[] { New("timeOver", ui.levelFailDialogue.transform, false), New("robotDestroyed", ui.levelFailDialogue.transform, false) };
         ui.warningDialogue = New("warningDialogue", hud, false);
         ui.warningText = Add<Text>("warningText", ui.warningDialogue.transform);

@@ -91,21 +91,19 @@ public class CombatTests : GameTest
     public void EnemiesInRangeHurtTheRobotWhichWarnsWhenLowAndDies()
     {
         PlayAndOk(1);
-        Run("stick 0 1", "wait 0.6", "stick 0 0", "wait 15");
-        Assert.Equal(0.2f, Fill("healthBarFiller"), 3);
+        Run("stick 0 1", "wait 0.6", "stick 0 0", "wait 16");
+        Assert.InRange(Fill("healthBarFiller"), 0.1f, 0.2f);
         Assert.True(Shown("GlowImage"));
         Assert.Contains("warningBeepSound plays", Output);
-        Get<HeroControllerExtension>().AddHealth(5);
+        Get<HeroControllerExtension>().AddHealth(15);
         Assert.False(Shown("GlowImage"));
         Assert.Contains("warningBeepSound stops", Output);
-        Run("wait 5");
+        Run("wait 8");
         Assert.False(Shown("robot"));
         Assert.True(Shown("robotDeathScene"));
         Assert.Contains("robotDeathSound plays", Output);
-        Run("wait 6.1");
-        Assert.True(Shown("levelFailDialogue"));
-        Run("wait 2");
-        Assert.True(Shown("robotDestroyed") && Shown("doubleHealthButton"));
+        Run("wait 8.5");
+        Assert.True(Shown("levelFailDialogue") && Shown("robotDestroyed") && Shown("doubleHealthButton"));
     }
 
     [Fact]

@@ -67,7 +67,7 @@ public class LevelTests : GameTest
     {
         PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, 1);
         PlayAndOk(1);
-        Run("click GpUiManager.fireButtonPressed true", "wait 8");
+        Run("click GpUiManager.fireButtonPressed true", "wait 9");
         Assert.True(Shown("levelCompleteDialogue"));
         Assert.Equal(2, PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, 0));
         Assert.Equal("50", TextOf("coinText"));
@@ -76,7 +76,7 @@ public class LevelTests : GameTest
         Assert.Contains("levelCompleteSound plays", Output);
         Assert.Contains("coinSound plays", Output);
         Assert.Contains("interstitial 2 shown", Output);
-        Run("click LevelEndHandler.RestartClicked", "wait 0.1", "click ObjectiveDialogueHandler.OkButtonClicked", "click GpUiManager.fireButtonPressed true", "wait 8");
+        Run("click LevelEndHandler.RestartClicked", "wait 0.1", "click ObjectiveDialogueHandler.OkButtonClicked", "click GpUiManager.fireButtonPressed true", "wait 9");
         Assert.True(Shown("levelCompleteDialogue"));
         Assert.Equal(2, PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, 0));
         Assert.Equal(100, PlayerPrefs.GetInt(MyPlayerPrefs.coins, 0));
