@@ -143,7 +143,7 @@ public static class GamePlayScene
             gun.startPosition = gun.transform;
             gun.gunOne = gunOne;
             gun.cam = cam;
-            gun.robotObject = robot.transform;
+            gun.robotObject = gun.ParentTransform = robot.transform;
             gun.greenCrossHair = green;
             gun.redCrossHair = red;
             gun.radius = 50;

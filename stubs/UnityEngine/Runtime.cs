@@ -11,7 +11,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float timeScale = 1;
-        public static float fixedDeltaTime = 0.02f;
+        internal static float fixedDeltaTime = 0.02f;
     }
 
     public static class Random
