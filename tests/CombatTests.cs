@@ -46,8 +46,7 @@ public class CombatTests : GameTest
     public void KillingEveryEnemyOfADualLevelDoesNotCompleteIt()
     {
         PlayAndOk(5);
-        foreach (string command in new[] { "stick 1 0", "wait 0.5", "stick 0 0", "click GpUiManager.AutoAimPressed", "click GpUiManager.fireButtonPressed true", "wait 1.5", "click GpUiManager.AutoAimPressed", "wait 1.5" })
-            Run(command);
+        Run("stick 1 0", "wait 0.5", "stick 0 0", "click GpUiManager.AutoAimPressed", "click GpUiManager.fireButtonPressed true", "wait 1.5", "click GpUiManager.AutoAimPressed", "wait 1.5");
         Assert.Equal("2/2", TextOf("criminalCount"));
         Run("wait 5");
         Assert.False(Shown("levelCompleteDialogue"));

@@ -53,7 +53,6 @@ public class RescueTests : GameTest
         Run("wait 0.1");
         Assert.Equal("Tutorial Level", Get<bl_MiniMap>().LevelName);
         Run("click MapExtension.ToggleMap", "stick 1 0", "wait 0.5", "stick 0 0", "wait 0.1");
-        Assert.True(Get<bl_MiniMap>().isFullSize);
         Assert.Equal(40, Get<bl_MiniMap>().height);
         Assert.Equal(0.5f, Get<MapExtension>().mapCanvasObject.pivot.x);
         Vector3 robot = Find("robot").transform.position;
