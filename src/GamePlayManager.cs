@@ -227,8 +227,8 @@ public class GamePlayManager : MonoBehaviour {
         StartCoroutine(ManageDeathScene());
     }
     /// <summary>
-    /// Sparks play for four seconds, then the power-off sound starts and stops within the same
-    /// frame, and the fail dialogue follows two seconds later, six seconds after death in all.
+    /// Sparks play for four seconds, then the power-off sound plays for two seconds, and the fail
+    /// dialogue follows as it stops, six seconds after death in all.
     /// </summary>
     private IEnumerator ManageDeathScene(){
 
@@ -242,9 +242,9 @@ public class GamePlayManager : MonoBehaviour {
 
         flareParticles.SetActive(false);
 
-        SoundManager.instance.PlayRobotOffSound(false);
-
         yield return new WaitForSeconds(2f);
+
+        SoundManager.instance.PlayRobotOffSound(false);
 
         gpUiManager.ShowLevelFailDialogue();
 

@@ -71,6 +71,8 @@ public class GpUiManager : MonoBehaviour
     public float timeDecreaseAmount;
     public float staminaIncreaseAmount;
     public float staminaDecreaseAmount;
+    private float serializedTimeDecreaseAmount;
+    private float serializedStaminaDecreaseAmount;
     private bool once = false;
     public GameObject GlowImage;
     public GameObject TimeGlowImage;
@@ -85,16 +87,22 @@ public class GpUiManager : MonoBehaviour
     #endregion
 
 
+    private void Awake()
+    {
+        serializedTimeDecreaseAmount = timeDecreaseAmount;
+        serializedStaminaDecreaseAmount = staminaDecreaseAmount;
+    }
+
     private void OnEnable()
     {
         levelNumber = GameConstants.currentLevel;
         // From level 14 on the timer drains at half speed, and owning doubleTime halves it again.
         // With both, a rate of 0.02 becomes 0.005 per second, so a full bar lasts 200 s instead of
-        // 50 s.
+        // 50 s. Each enable halves the serialized rates, not those of the enable before.
+        timeDecreaseAmount = serializedTimeDecreaseAmount;
+        staminaDecreaseAmount = serializedStaminaDecreaseAmount;
         if (levelNumber >= 14)
         {
-            // These halvings change the serialized field itself, so each further enable of this
-            // component halves the rate again.
             timeDecreaseAmount /= 2;
         }
         if (PlayerPrefs.GetInt(MyPlayerPrefs.doubleTime, 0) == 1)
@@ -191,15 +199,14 @@ public class GpUiManager : MonoBehaviour
         // starts the cooldown overlay on child 0 from an empty fill.
         if (rocketLauncherButton.interactable.Equals(!check))
         {
-            StartCoroutine(fillNow());
+            StopCoroutine("fillNow");
+            StartCoroutine("fillNow");
             rocketLauncherButton.gameObject.transform.GetChild(0).gameObject.SetActive(true);
             rocketLauncherButton.gameObject.transform.GetChild(0).GetComponent<Image>().fillAmount = 0;
         }
         else
         {
             rocketLauncherButton.gameObject.transform.GetChild(0).gameObject.SetActive(false);
-            // A string-named StopCoroutine only stops coroutines that were started by name. The
-            // fillNow started above was started by reference.
             StopCoroutine("fillNow");
         }
         rocketLauncherButton.interactable = check;
@@ -624,13 +631,13 @@ public class GpUiManager : MonoBehaviour
     IEnumerator fillNow()
     {
         yield return new WaitForSeconds(1);
-        // When the overlay has already started filling, a string-named stop is tried before a new
-        // fill chain starts.
+        // When the overlay has already started filling, the running fill chain is stopped before a
+        // new one starts.
         if (rocketLauncherButton.gameObject.transform.GetChild(0).GetComponent<Image>().fillAmount > 0)
         {
             StopCoroutine("startFilling");
         }
-        StartCoroutine(startFilling(0.1f));
+        StartCoroutine("startFilling", 0.1f);
     }
 
     /// <summary>
@@ -653,7 +660,7 @@ public class GpUiManager : MonoBehaviour
             else
             {
                 rocketLauncherButton.gameObject.transform.GetChild(0).GetComponent<Image>().fillAmount += val;
-                StartCoroutine(startFilling(0.1f));
+                StartCoroutine("startFilling", 0.1f);
             }
         }
         else

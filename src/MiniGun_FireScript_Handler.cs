@@ -114,12 +114,13 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
 			firing = true;
 			stopping = false;
-			// once ensures a single shell-spawning coroutine per burst. It is cleared when firing
-			// stops.
+			// once ensures a single shell-spawning coroutine per burst, and the stop ends one left from
+			// the burst before. It is cleared when firing stops.
 			if (once == false)
 			{
 				once = true;
 
+				StopCoroutine("spawnEmptyBullets");
 				StartCoroutine("spawnEmptyBullets");
 			}
 			var em = pst.emission;

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -32,8 +33,8 @@ public class CombatTests : GameTest
         Assert.InRange(100 - first.hitPoints, 6, 14);
         Assert.True(Shown("redCrossHair"));
         Assert.Contains("miniGunFiredSound plays", Output);
-        Run("wait 0.5");
-        Assert.True(Shown("emptyshells(Clone)"));
+        Run("click GpUiManager.fireButtonPressed false", "wait 0.02", "click GpUiManager.fireButtonPressed true", "wait 0.5");
+        Assert.InRange(Engine.Objects.Count(o => o.name == "emptyshells(Clone)"), 6, 10);
         Run("wait 1.5");
         Assert.Equal("3/3", TextOf("criminalCount"));
         Assert.Equal(0.3f, Time.timeScale);
@@ -84,6 +85,8 @@ public class CombatTests : GameTest
         Run("wait 6.5");
         Assert.True(Find("rocketButton").GetComponent<UnityEngine.UI.Button>().interactable);
         Assert.False(SoundManager.instance.playRocketSoundOnce);
+        Run("click GpUiManager.rocketFireButtonPressed", "wait 4.5");
+        Assert.Equal(0.3f, Fill("rocketCooldown"), 2);
     }
 
     [Fact]
@@ -101,7 +104,10 @@ public class CombatTests : GameTest
         Assert.False(Shown("robot"));
         Assert.True(Shown("robotDeathScene"));
         Assert.Contains("robotDeathSound plays", Output);
-        Run("wait 8.5");
+        Run("wait 3");
+        Assert.Contains("robotOffSound plays", Output);
+        Assert.DoesNotContain("robotOffSound stops", Output);
+        Run("wait 5.5");
         Assert.True(Shown("levelFailDialogue") && Shown("robotDestroyed") && Shown("doubleHealthButton"));
     }
 

@@ -168,9 +168,9 @@ namespace UnityEngine
         }
 
         /// <summary>Starts the method of that name; only this form can be stopped by name.</summary>
-        public void StartCoroutine(string methodName)
+        public void StartCoroutine(string methodName, object value = null)
         {
-            Engine.StartRoutine(this, (IEnumerator)Engine.Send(this, methodName), methodName);
+            Engine.StartRoutine(this, (IEnumerator)Engine.Send(this, methodName, value), methodName);
         }
 
         public void StopCoroutine(string methodName)
