@@ -435,8 +435,7 @@ public class GpUiManager : MonoBehaviour
             levelCompleteDialogue.SetActive(true);
 
             // The log reports levelNumber + 1, which treats currentLevel as zero-based.
-            string levi = (levelNumber + 1).ToString();
-            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Level " + levi + " Completed.");
+            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Level " + (levelNumber + 1) + " Completed.");
 
             StartCoroutine(ShowCoins(true));
             StartCoroutine(CallAd(2));
@@ -539,8 +538,7 @@ public class GpUiManager : MonoBehaviour
             SoundManager.instance.PlayLevelFailSound();
             if (levelNumber <= GameConstants.TotalLevels)
             {
-                string levi = (levelNumber + 1).ToString();
-                ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Level " + levi + " Failed.");
+                ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Level " + (levelNumber + 1) + " Failed.");
             }
             else
             {

@@ -30,7 +30,6 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 	void Start()
 	{
 		pst = bulletTracer.GetComponent<ParticleSystem>();
-		var em = pst.emission;
 	}
 
 	public delegate void BulletsFired(GameObject enemy);
@@ -196,7 +195,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
 	void spawnParticle(Transform obj, Vector3 pos)
 	{
-		GameObject temp = Instantiate(fireParticle, pos, obj.rotation) as GameObject;
+		GameObject temp = Instantiate(fireParticle, pos, obj.rotation);
 		Destroy(temp, 1.0f);
 	}
 
