@@ -166,9 +166,9 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
 	}
 
-	public void fireButton_State(bool temp)
+	public void fireButton_State(bool check)
 	{
-		if (temp == true)
+		if (check == true)
 		{
 
 			gunStartFiring = true;
@@ -209,7 +209,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
 	public float radius;
 	private int layerMask = 1 << 13;
-	Vector3 dummy = Vector3.zero;
+	Vector3 aimDirection = Vector3.zero;
 	public float DetectorLength = 20000f;
 
 	public void AutoAimPressed()
@@ -234,7 +234,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 			// Cast from the robot raised by yOffsetForRaycast toward the nearest target, and
 			// sorted by distance so hits[0] is the first thing in the way.
 			hits = Physics.RaycastAll (new Vector3(robotObject.transform.localPosition.x, robotObject.transform.localPosition.y + yOffsetForRaycast, robotObject.transform.localPosition.z), center, radius, searchLayer).OrderBy(h=>h.distance).ToArray();
-			dummy = center;
+			aimDirection = center;
 
 			Debug.Log ("Hits count: " + hits.Length);
 			for (int i = 0; i < hits.Length; i++) {
